@@ -95,16 +95,16 @@ namespace AceLoader
                             sTmp = sLine.Trim();
                             // Lines starting with ';' or '\0', and below with "//", are comments
                             // and are skipped.
-                            if (sTmp[0] != ';' && sTmp[0] != '\0')
+                            if (sTmp.Length > 0 && sTmp[0] != ';' && sTmp[0] != '\0')
                             {
-                                if (sTmp[0] != '/' || sTmp[1] != '/')
+                                if (sTmp[0] != '/' || sTmp.Length < 2 || sTmp[1] != '/')
                                 {
                                     //See if it is optional (?-prefix); failures of optional modules are not reported
                                     short iCounter = 0;
                                     // Counts the leading '?' marks and any whitespace after them.
                                     // Example: "? foo.arx" gives iCounter 2, so "foo.arx" is
                                     // looked up as an optional entry.
-                                    while (sTmp[iCounter] == '?' || iCounter > 0 && char.IsWhiteSpace(sTmp[iCounter]))
+                                    while (iCounter < sTmp.Length && (sTmp[iCounter] == '?' || iCounter > 0 && char.IsWhiteSpace(sTmp[iCounter])))
                                         iCounter++;
                                     // This is true for required entries (no '?' prefix). Only
                                     // those are reported when they fail.
@@ -134,9 +134,9 @@ namespace AceLoader
                                         continue;
                                     }
                                     string sFullName = sTmp.ToLower();
-                                    // The comparisons below are case-sensitive, so an entry
-                                    // resolving to ".ARX" or ".DLL" falls into the last branch.
-                                    string fileExt = Path.GetExtension(fileName).TrimStart('.');  // 'TrimStart' method removes any occurrences of '.' from the beginning of the returned string
+                                    // The extension is lower-cased, so ".ARX" and ".DLL" are
+                                    // loaded like ".arx" and ".dll".
+                                    string fileExt = Path.GetExtension(fileName).TrimStart('.').ToLower();  // 'TrimStart' method removes any occurrences of '.' from the beginning of the returned string
                                     if (fileExt == "arx")
                                     {
                                         //These modules are loaded only if their dependent modules can be found

@@ -44,12 +44,12 @@ namespace AceLoaderTests
         [Fact]
         public void LoadFile_LoadsModulesAndReportsFailedRequiredOnes()
         {
-            Write("; comment.lsp\n// comment.lsp\n\0comment.lsp\n\nreq.arx\n?opt.arx\n? optmissing.arx\nmissing.arx\n", "Support/acade.rx");
-            Write("", "Support/req.arx", "Support/opt.arx");
+            Write("; comment.lsp\n// comment.lsp\n\0comment.lsp\n\n \t\nreq.arx\n?opt.arx\n? optmissing.arx\nmissing.arx\nUPPER.ARX\n", "Support/acade.rx");
+            Write("", "Support/req.arx", "Support/opt.arx", "Support/UPPER.ARX");
 
             Assert.True(Loadmods.LoadWDARXModules());
             Assert.True(Loadmods.bAcade);
-            Assert.True(IsModuleLoaded("req.arx") && IsModuleLoaded("opt.arx"));
+            Assert.True(IsModuleLoaded("req.arx") && IsModuleLoaded("opt.arx") && IsModuleLoaded("UPPER.ARX"));
             Assert.Equal(new[] { AceLoaderRes.IDS_ARXLOAD_LAPP, AceLoaderRes.IDS_ARXLOAD_ULM, "missing.arx", AceLoaderRes.IDS_ARXLOAD_LAC }, Lines);
         }
 
@@ -103,7 +103,7 @@ namespace AceLoaderTests
         [Fact]
         public void LoadFile_FaultWhileReading_ReportsFailureAndFails()
         {
-            Write("?\nreq.arx\n", "Support/acade.rx");
+            Write("bad\0name.arx\nreq.arx\n", "Support/acade.rx");
             Write("", "Support/req.arx");
 
             Assert.False(Loadmods.LoadWDARXModules());
