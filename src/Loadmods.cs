@@ -25,12 +25,11 @@ namespace AceLoader
         {
             // This is taken before the try block, so it needs an active document. The catch below
             // does not cover this line.
-            Editor edAcede = Autodesk.AutoCAD.ApplicationServices .Core.Application.DocumentManager.MdiActiveDocument.Editor;
+            Editor edAcede = Autodesk.AutoCAD.ApplicationServices.Core.Application.DocumentManager.MdiActiveDocument.Editor;
             try
             {
                 string fName = string.Empty;
-                string fPath = string.Empty;
-                fPath = APP_LOAD_FILE;
+                string fPath = APP_LOAD_FILE;
 
              
                 // First look in the root directory
@@ -115,8 +114,7 @@ namespace AceLoader
                                     {
                                         if (iCounter > 0)
                                         {
-                                            string fpath1 = sTmp.Substring(iCounter);
-                                            fileName = HostApplicationServices.Current.FindFile(fpath1, null, FindFileHint.Default);
+                                            fileName = HostApplicationServices.Current.FindFile(sTmp.Substring(iCounter), null, FindFileHint.Default);
 
                                         }
                                         else
@@ -349,7 +347,7 @@ namespace AceLoader
                 // still returns true.
                 try
                 {
-                    SystemObjects.DynamicLinker.LoadModule(@"" + fname, false, false);
+                    SystemObjects.DynamicLinker.LoadModule(fname, false, false);
                 }
                 catch (System.Exception )
                 { }
