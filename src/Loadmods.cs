@@ -40,10 +40,10 @@ namespace AceLoader
                     fName = HostApplicationServices.Current.FindFile(fPath, null, FindFileHint.Default);
                     bAcade = true;
                 }
-                catch (Autodesk.AutoCAD.Runtime.Exception ed)
+                catch (Autodesk.AutoCAD.Runtime.Exception ex)
                 {
                     //if the load file was not found in the search path
-                    if (ed.ErrorStatus == ErrorStatus.FileNotFound)
+                    if (ex.ErrorStatus == ErrorStatus.FileNotFound)
                     {
                         // Check the Acade folder
                         {
